@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no behaviour.
+/// </summary>
+public class FlameSortLayer : MonoBehaviour {
+	// Use this for initialization
+	void Start () {
+	}
+}

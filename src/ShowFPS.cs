@@ -1,0 +1,38 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Shows average FPS over each half second and stays alive across scene loads.
+/// </summary>
+public class ShowFPS : MonoBehaviour {
+	public float updateInterval = 0.5F;
+	private Text text;
+	private float accum   = 0; 
+	private int   frames  = 0; 
+	private float timeleft; 
+	 
+	void Start()
+	{
+		DontDestroyOnLoad(gameObject);
+		text = GetComponentInChildren<Text>();
+		timeleft = updateInterval;
+	}
+	 
+	void Update()
+	{
+		timeleft -= Time.deltaTime;
+		// Adds timeScale/deltaTime, so the number scales with timeScale; a zero deltaTime divides
+		// by zero.
+		accum += Time.timeScale/Time.deltaTime;
+		++frames;
+
+		if( timeleft <= 0.0 ) {
+			float fps = accum/frames;
+			string format = System.String.Format("{0:F2} FPS",fps);
+			text.text = format;
+			timeleft = updateInterval;
+			accum = 0.0F;
+			frames = 0;
+		}
+	}
+}
