@@ -440,6 +440,7 @@ public class GameManager : MonoBehaviour {
 	            update = true;
 	        }
 	        
+	        Achievements.Begin();
 	        return true;
 	    }else{
 	        Clear();

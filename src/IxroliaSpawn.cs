@@ -4,9 +4,9 @@ using UnityEngine;
 /// Turns the first touch into a trampoline stretched from the touch-down point to the current
 /// finger position. Time slows while the finger is down.
 /// </summary>
-public class IxroliaSpawn : MonoBehaviour {
+public class LineSpawn : MonoBehaviour {
 
-    public static IxroliaSpawn instance;
+    public static LineSpawn instance;
 
     public GameObject trampoline;
     public GameObject tap;
@@ -137,17 +137,22 @@ public class IxroliaSpawn : MonoBehaviour {
             // Starts the trampoline's expiry countdown, which also uses up one trampoline.
             tramComponent.timerKill();
 
-            // Only the first real trampoline before the level starts launches the first ball and
-            // removes the instruction object.
-            if (!LevelManager.instance.start && firstball != null)
-            {
-                firstball.firstBall();
-                GameObject instruction = GameObject.Find("ChangeSmashyButton");
-                if(instruction != null)
-                Destroy(instruction);
-            }
+            start();
         }
        
+    }
+
+    // Only the first real trampoline (or the paddle's first tap) before the level starts launches
+    // the first ball and removes the instruction object.
+    public void start()
+    {
+        if (!LevelManager.instance.start && firstball != null)
+        {
+            firstball.firstBall();
+            GameObject instruction = GameObject.Find("ChangeSmashyButton");
+            if(instruction != null)
+            Destroy(instruction);
+        }
     }
 
 

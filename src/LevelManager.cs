@@ -78,6 +78,13 @@ public class LevelManager : MonoBehaviour
 
         reason = "Fall";
 
+        // The trampoline spawner gets the level's dotted line and the ball its first trampoline launches.
+        LineSpawn spawn = FindObjectOfType<LineSpawn>();
+        if(spawn != null) {
+            spawn.dottedline = GameObject.Find("dottedline").transform;
+            spawn.firstball = FindObjectOfType<Ball>();
+        }
+
 
         LevelData leveldata = FindObjectOfType<LevelData>();
 
