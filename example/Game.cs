@@ -66,6 +66,8 @@ public static class Game
             case "show":
                 foreach (Text t in UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.enabled && t.text != ""))
                     Console.WriteLine("   " + t.gameObject.name + ": " + t.text);
+                foreach (Animator anim in UnityEngine.Object.FindObjectsOfType<Animator>().Where(x => x.triggers.LastOrDefault() == "popup"))
+                    Console.WriteLine("   " + anim.gameObject.name + ": (popped up)");
                 return true;
         }
         Console.WriteLine("-- unknown input: " + line);

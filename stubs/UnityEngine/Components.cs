@@ -11,8 +11,7 @@ namespace UnityEngine
         public float angularVelocity { get; set; }
         public float gravityScale { get; set; } = 1;
         public bool isKinematic { get; set; }
-        public float mass { get; set; } = 1;
-        public void AddForce(Vector2 force) { velocity += force / mass * Engine.frameTime; }
+        public void AddForce(Vector2 force) { velocity += force * Engine.frameTime; }
     }
 
     public static class Physics2D
@@ -119,10 +118,10 @@ namespace UnityEngine
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1;
         public float pitch { get; set; } = 1;
-        public bool isPlaying { get; private set; }
+        public bool playing { get; private set; }
         public readonly List<string> played = new List<string>();
-        public void Play() { isPlaying = true; played.Add(clip?.name); }
-        public void Stop() { isPlaying = false; }
+        public void Play() { playing = true; played.Add(clip?.name); }
+        public void Stop() { playing = false; }
         public void PlayOneShot(AudioClip c) { played.Add(c?.name); }
     }
 
@@ -133,10 +132,10 @@ namespace UnityEngine
         public float emissionRate { get; set; }
         public int particleCount { get; private set; }
         public int emitted { get; private set; }
-        public bool isPlaying { get; private set; }
+        public bool playing { get; private set; }
         public void Emit(int count) { emitted += count; }
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
+        public void Play() { playing = true; }
+        public void Stop() { playing = false; }
     }
 
     public class Animation : Behaviour

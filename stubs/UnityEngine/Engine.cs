@@ -330,8 +330,8 @@ namespace UnityEngine
         internal static void Reset() { timeScale = 1; deltaTime = 0; time = 0; frameCount = 0; }
     }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-    public enum KeyCode { None, Escape, Space, Return, Backspace, A, B, C, D }
+    public enum TouchPhase { Began, Moved, Stationary, Ended }
+    public enum KeyCode { None, Escape }
 
     public struct Touch
     {
@@ -375,7 +375,7 @@ namespace UnityEngine
         public static bool GetKeyDown(KeyCode key) { return keys.Contains(key); }
     }
 
-    public enum RuntimePlatform { LinuxPlayer, Android, IPhonePlayer }
+    public enum RuntimePlatform { LinuxPlayer, IPhonePlayer }
 
     public static class Application
     {
