@@ -347,8 +347,9 @@ public static class Scenes
         Collider<BoxCollider2D>(pocket);
         GameObject cup = Obj("Cup", pocket.transform);
         Collider<BoxCollider2D>(Obj("Smashy", cup.transform), true);
-        Add<PachinkoSpin>(Obj("Spinner", board.transform, 0, 0)).rotSpeed = 1;
-        Body(GameObject.Find("Spinner"), false, 0);
+        GameObject spinner = Obj("Spinner", board.transform);
+        Add<PachinkoSpin>(spinner).rotSpeed = 1;
+        Body(spinner, false, 0);
         pm.pegs = Enumerable.Range(0, GameManager.smashies.Length).Select(i => Engine.Prefab(Obj("Pegs" + i))).ToArray();
     }
 
@@ -500,6 +501,7 @@ public static class Scenes
         GameObject guiObj = Obj("GUI", canvas.transform, 0, 0, true);
         GUIManager gui = Add<GUIManager>(guiObj);
         gui.pausewindow = Inactive(Obj("PauseWindow", canvas.transform, 0, 0, true));
+        Label("PauseTitle", gui.pausewindow.transform, "PAUSED");
         Btn("Resume", gui.pausewindow.transform, () => gui.pauseButton(false));
         gui.pauseRESTART = Btn("PauseRestart", gui.pausewindow.transform, gui, "restart").gameObject;
         gui.pauseMENU = Inactive(Btn("PauseMenu", gui.pausewindow.transform, gui, "menu").gameObject);
@@ -621,8 +623,9 @@ public static class Scenes
         Add<RotateSimple>(Obj("Spinner", parts, 3, 4)).rotateSpeed = 5;
         Add<Spin>(Obj("Wheel", parts, 3, 3)).spin = new Vector3(0, 0, 1);
         Add<MoveSteelBrick>(Obj("SteelMover", parts, -3, 3));
-        Add<Animation>(Obj("Delayed", parts, 0, 5));
-        Add<DelayAnimation>(GameObject.Find("Delayed"));
+        GameObject delayed = Obj("Delayed", parts, 0, 5);
+        Add<Animation>(delayed);
+        Add<DelayAnimation>(delayed);
         Add<StaticBatch>(Obj("Static", parts));
         Add<SpaceInvaders>(Obj("Invader", parts, 0, 5.5f));
         Add<MovePlatform>(Obj("Platform", parts, -3, -3)).speed = 1;
