@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine (not Unity's code): physics bodies that move by velocity and
-// gravity, colliders, and renderers, lights, audio, particles and animation that only keep and
-// record what they are told.
+// gravity, colliders, and renderers, lights, audio, particles and animation that keep what
+// they are told and draw nothing.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -118,11 +118,9 @@ namespace UnityEngine
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1;
         public float pitch { get; set; } = 1;
-        public bool playing { get; private set; }
-        public readonly List<string> played = new List<string>();
-        public void Play() { playing = true; played.Add(clip?.name); }
-        public void Stop() { playing = false; }
-        public void PlayOneShot(AudioClip c) { played.Add(c?.name); }
+        public void Play() { }
+        public void Stop() { }
+        public void PlayOneShot(AudioClip c) { }
     }
 
     public class ParticleSystem : Component
@@ -131,18 +129,15 @@ namespace UnityEngine
         public float startSize { get; set; }
         public float emissionRate { get; set; }
         public int particleCount { get; private set; }
-        public int emitted { get; private set; }
-        public bool playing { get; private set; }
-        public void Emit(int count) { emitted += count; }
-        public void Play() { playing = true; }
-        public void Stop() { playing = false; }
+        public void Emit(int count) { }
+        public void Play() { }
+        public void Stop() { }
     }
 
     public class Animation : Behaviour
     {
-        public readonly List<string> played = new List<string>();
-        public void Play() { played.Add(""); }
-        public void Play(string clip) { played.Add(clip); }
+        public void Play() { }
+        public void Play(string clip) { }
     }
 
     public class Animator : Behaviour

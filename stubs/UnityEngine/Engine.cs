@@ -23,9 +23,7 @@ namespace UnityEngine
 
         /// <summary>Called with the name of each scene the code loads; the host builds it.</summary>
         public static Action<string> sceneBuilder;
-        /// <summary>Where Debug.Log and print go.</summary>
-        public static Action<string> log = Console.WriteLine;
-        public static string pendingScene { get; private set; }
+        static string pendingScene;
         public static bool quit { get; internal set; }
 
         internal static IEnumerable<GameObject> Live() { return objects.Where(g => !g.asset && !g.destroyed).ToList(); }
@@ -395,7 +393,7 @@ namespace UnityEngine
 
     public static class Debug
     {
-        public static void Log(object message) { Engine.log?.Invoke("" + message); }
+        public static void Log(object message) { Console.WriteLine(message); }
         public static void Log(object message, Object context) { Log(message); }
         public static void LogError(object message) { Log("ERROR " + message); }
     }
