@@ -202,11 +202,13 @@ public static class Scenes
         GameObject slider = Obj("Slider");
         cw.slider = slider.transform;
         cw.sliderrigid = Body(slider, false, 0);
-        cw.distanceBetween = 6;
+        // ChooseWorld leaves the settling on a world to the body's drag.
+        cw.sliderrigid.drag = 2;
+        cw.distanceBetween = 3;
         string[] names = { "Brick Bay", "Cactus Canyon", "Frost Peak", "Outer Space" };
         for (int w = 0; w < names.Length; w++)
         {
-            GameObject world = Obj(names[w], slider.transform, w * 6, 0);
+            GameObject world = Obj(names[w], slider.transform, w * 3, 0);
             Add<MeshRenderer>(world).materials = new[] { Mat("planet" + w) };
             Inactive(Obj("locked", world.transform));
         }

@@ -46,13 +46,15 @@ public class MenuTests
     }
 
     [Fact]
-    public void DraggingMovesBetweenWorldsAndEscapeQuits()
+    public void ADragStopsOnTheWorldItReachesAndEscapeQuits()
     {
         Play.FreshSave();
         Play.Scene("worlds");
-        Play.Input("wait 0.1", "down 0 0", "move -150 0", "move -300 0", "up -300 0", "wait 3");
-        Assert.True(GameManager.currentworld > 0);
-        Assert.Equal("LOCKED", Text("WorldHeader"));
+        Play.Input("wait 0.1", "down 0 0", "move -200 0", "up -200 0", "wait 6");
+        Assert.Equal(1, GameManager.currentworld);
+        Assert.Equal("NEED 70 STARS", Text("WorldName"));
+        Play.Input("wait 4");
+        Assert.Equal(1, GameManager.currentworld);
         Play.Input("key Escape");
         Assert.True(Engine.quit);
     }

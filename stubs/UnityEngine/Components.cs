@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (not Unity's code): physics bodies that move by velocity and
+// Stand-in for the Unity engine (not Unity's code): physics bodies that move by velocity, drag and
 // gravity, colliders, and renderers, lights, audio, particles and animation that keep what
 // they are told and draw nothing.
 using System.Collections.Generic;
@@ -10,6 +10,8 @@ namespace UnityEngine
         public Vector2 velocity { get; set; }
         public float angularVelocity { get; set; }
         public float gravityScale { get; set; } = 1;
+        /// <summary>Linear drag: each step the velocity is divided by 1 + step × drag.</summary>
+        public float drag { get; set; }
         public bool isKinematic { get; set; }
         public void AddForce(Vector2 force) { velocity += force * Engine.frameTime; }
     }

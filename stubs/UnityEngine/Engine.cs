@@ -179,6 +179,7 @@ namespace UnityEngine
             {
                 if (rb.isKinematic) continue;
                 rb.velocity += Physics2D.gravity * rb.gravityScale * Time.deltaTime;
+                rb.velocity *= 1f / (1f + Time.deltaTime * rb.drag);
                 rb.transform.position += (Vector3)(rb.velocity * Time.deltaTime);
                 if (rb.angularVelocity != 0) rb.transform.Rotate(0, 0, rb.angularVelocity * Time.deltaTime);
             }
