@@ -473,6 +473,8 @@ public static class Scenes
     {
         string[] parts = scene.Split('_');
         int world = int.Parse(parts[1]);
+        // The level's ball is the saved smashy's.
+        if (!GameManager.loaded) GameManager.Load();
         Camera();
         EnsureMusic();
         GameObject canvas = Obj("Canvas", null, 0, 0, true);
@@ -520,8 +522,12 @@ public static class Scenes
         gui.tutorial1 = Label("Tutorial1", canvas.transform);
         gui.tutorial2 = Label("Tutorial2", canvas.transform);
         gui.pause = Add<Toggle>(Btn("Pause", canvas.transform, () => gui.pauseButton(true)).gameObject);
-        gui.chooseSmashy = Engine.Prefab(Obj("ChooseSmashy"));
-        gui.chooseSmashyButton = Obj("ChangeSmashyButton", canvas.transform, 2.3f, 0, true);
+        ChooseSmashy chooser = Add<ChooseSmashy>(Obj("ChooseSmashy", null, 0, 0, true));
+        chooser.buttons = GameManager.smashies.Select(s => Btn(s, chooser.transform, null, null)).ToArray();
+        chooser.balls = Enumerable.Range(0, GameManager.smashies.Length).Select(i => Engine.Prefab(BallFor(i))).ToArray();
+        gui.chooseSmashy = Engine.Prefab(chooser.gameObject);
+        gui.chooseSmashyButton = Btn("ChangeSmashyButton", canvas.transform, gui, "changeSmashy").gameObject;
+        gui.chooseSmashyButton.GetComponent<RectTransform>().anchoredPosition = new Vector2(2.3f, 0);
         Add<Animator>(gui.chooseSmashyButton);
         gui.menuButton = Btn("Menu", canvas.transform, gui, "menu").gameObject;
         gui.loveParticle = Add<ParticleSystem>(Obj("LoveParticle"));
@@ -543,7 +549,7 @@ public static class Scenes
         Parts(world);
     }
 
-    static void BallFor(int smashy)
+    static GameObject BallFor(int smashy)
     {
         GameObject g = Obj("Ball", null, 0, 3);
         g.tag = "circle";
@@ -572,6 +578,7 @@ public static class Scenes
         Ball ball = smashy == 12 ? Add<DunkeyBall>(g) : Add<Ball>(g);
         ball.rigid = rigid;
         ball.cube = Body(body, true);
+        return g;
     }
 
     static void Bricks()

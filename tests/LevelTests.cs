@@ -180,6 +180,41 @@ public class LevelTests
     }
 
     [Fact]
+    public void ASmashyPickedInTheLevelIsSavedAndLaunchedAndANewOneShowsItsTutorialOnce()
+    {
+        Play.FreshSave();
+        GameManager.unlockedsmashies[1] = true;
+        GUIManager.newSmashy = 1;
+        Play.Scene("level_1_4");
+        Play.Input("wait 0.1", "click ChangeSmashyButton", "wait 0.5");
+        Assert.Null(GameObject.Find("Ball"));
+        Assert.Null(GameObject.Find("Puffy"));
+        Play.Input("click Bomby", "wait 0.5");
+        Assert.Equal("Bomby: a new smashy", Play.Find<UnityEngine.UI.Text>("TutorialText").text);
+        Assert.Equal(0, GUIManager.newSmashy);
+        Play.Input("click Close");
+        Play.Launch();
+        Assert.False(Play.Find<Rigidbody2D>("Ball(Clone)").isKinematic);
+        GameManager.Load();
+        Assert.Equal(1, GameManager.currentSmashy);
+    }
+
+    [Fact]
+    public void InRelayASmashyThatFellCannotBePickedAgain()
+    {
+        Play.FreshSave();
+        GameManager.unlockedsmashies[1] = true;
+        LevelManager.RELAY_MODE = true;
+        Play.Scene("level_1_4");
+        Play.Launch();
+        Play.Input("hit Ball Death", "wait 0.5");
+        Play.Scene("level_1_5");
+        Play.Input("wait 0.1", "click ChangeSmashyButton", "wait 0.1");
+        Assert.Null(GameObject.Find("Flamey"));
+        Assert.NotNull(GameObject.Find("Bomby"));
+    }
+
+    [Fact]
     public void CactysShotFiresShardsThatBreakBricks()
     {
         Play.FreshSave();

@@ -16,6 +16,7 @@ static class Play
         UnityEngine.Random.InitState(0);
         EndLevelUI.tries = 0;
         LevelManager.RELAY_MODE = false;
+        LevelManager.RELAY_DEAD = new bool[GameManager.smashies.Length];
         UnityEngine.Advertisements.Advertisement.ready = false;
         GameManager.Load();
     }
