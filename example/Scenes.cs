@@ -411,7 +411,7 @@ public static class Scenes
         ui.worldbar = Engine.Prefab(Bar("WorldBar", true));
         Obj("PlanetSpot", ui.worldbar.transform);
         ui.pachinkoBar = Engine.Prefab(Bar("PachinkoBar", false));
-        ui.showAdBar = Engine.Prefab(Bar("AdBar", false));
+        ui.showAdBar = Engine.Prefab(Bar("AdBar", true));
         GameObject cheevo = Bar("CheevoBar", true);
         AchievementNode node = Add<AchievementNode>(cheevo);
         node.value = Label("Value", cheevo.transform);

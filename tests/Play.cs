@@ -17,7 +17,7 @@ static class Play
         EndLevelUI.tries = 0;
         LevelManager.RELAY_MODE = false;
         LevelManager.RELAY_DEAD = new bool[GameManager.smashies.Length];
-        UnityEngine.Advertisements.Advertisement.ready = false;
+        UnityEngine.Advertisements.Advertisement.ready = true;
         GameManager.Load();
     }
 

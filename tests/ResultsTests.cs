@@ -26,6 +26,10 @@ public class ResultsTests
         Win("level_1_4", 2100, 1, false);
         Assert.Equal(3, EndLevelUI.instance.STARS);
         Assert.Equal("SMASHING!", Text("Header"));
+        // The replay is offered and the smashy's mesh takes the ball's place.
+        Assert.NotNull(GameObject.Find("Replay"));
+        Assert.NotNull(GameObject.Find("Smashy0(Clone)"));
+        Assert.Null(GameObject.Find("Ball"));
         GameManager.Load();
         Assert.Equal(3, GameManager.stars[0, 3]);
         Assert.Equal(3, GameManager.smashystars[0, 0, 3]);
@@ -60,6 +64,7 @@ public class ResultsTests
     public void ReachingAWorldsStarsUnlocksItAndItsBarGoesThere()
     {
         Play.FreshSave();
+        UnityEngine.Advertisements.Advertisement.ready = false;
         for (int l = 0; l < 23; l++) GameManager.stars[0, l] = 3;
         GameManager.highscores[0, 29] = 1;
         Win("level_1_25", 900, 5, false);
@@ -91,6 +96,7 @@ public class ResultsTests
     public void ThreeStarsWithTheLevelsChallengeSmashyCompleteTheChallenge()
     {
         Play.FreshSave();
+        UnityEngine.Advertisements.Advertisement.ready = false;
         GameManager.unlockedsmashies[7] = true;
         Play.Scene("menu");
         // 1-9 is Flamey's challenge.
@@ -105,11 +111,10 @@ public class ResultsTests
     {
         Play.FreshSave();
         GameManager.coins = 10;
-        UnityEngine.Advertisements.Advertisement.ready = true;
         Win("level_1_4", 2100, 1, false);
         Assert.Equal("Watch ad for 75 coins", Text("Label"));
         Assert.Null(GameObject.Find("PachinkoBar(Clone)"));
-        Play.Input("click Label", "wait 1.1");
+        Play.Input("click AdBar(Clone)", "wait 1.1");
         Assert.Equal(85, GameManager.coins);
         GameManager.Load();
         Assert.True(GameManager.watched_ad[0, 3]);

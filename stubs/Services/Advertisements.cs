@@ -1,5 +1,5 @@
-// Stand-in for the Unity Ads service (not its code): no ad is ready unless the host says so, and
-// Show answers through the callback at once.
+// Stand-in for the Unity Ads service (not its code): an ad is always ready, unless a test turns
+// `ready` off, and Show plays it to its end, answering through the callback on the next frame.
 using System;
 
 namespace UnityEngine.Advertisements
@@ -13,16 +13,16 @@ namespace UnityEngine.Advertisements
 
     public static class Advertisement
     {
-        /// <summary>Set by the host: whether an ad is ready, and how the viewer ends it.</summary>
-        public static bool ready;
-        public static ShowResult outcome = ShowResult.Finished;
+        /// <summary>Whether an ad is ready; a test may turn it off.</summary>
+        public static bool ready = true;
 
         public static bool IsReady() { return ready; }
         public static bool IsReady(string placement) { return ready; }
         public static void Show(string placement, ShowOptions options)
         {
             Debug.Log("[ads] show " + placement);
-            options?.resultCallback?.Invoke(ready ? outcome : ShowResult.Failed);
+            ShowResult result = ready ? ShowResult.Finished : ShowResult.Failed;
+            Engine.Later(() => options?.resultCallback?.Invoke(result));
         }
     }
 }

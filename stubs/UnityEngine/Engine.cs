@@ -18,6 +18,7 @@ namespace UnityEngine
         static readonly List<MonoBehaviour> awakeQueue = new List<MonoBehaviour>();
         static readonly List<Contact> contacts = new List<Contact>();
         static readonly List<Doomed> doomed = new List<Doomed>();
+        static readonly List<Action> later = new List<Action>();
         static bool building;
         internal static float frameTime = 0.02f;
 
@@ -32,7 +33,7 @@ namespace UnityEngine
         public static void Reset()
         {
             foreach (GameObject g in objects.ToList()) Kill(g);
-            objects.Clear(); awakeQueue.Clear(); contacts.Clear(); doomed.Clear();
+            objects.Clear(); awakeQueue.Clear(); contacts.Clear(); doomed.Clear(); later.Clear();
             Time.Reset(); Input.Clear(); pendingScene = null; quit = false;
         }
 
@@ -58,6 +59,9 @@ namespace UnityEngine
         }
 
         internal static void RequestScene(string name) { pendingScene = name; }
+
+        /// <summary>Runs a service's answer at the start of the next frame, as a callback from outside the frame.</summary>
+        internal static void Later(Action answer) { later.Add(answer); }
 
         static void Wake()
         {
@@ -172,6 +176,11 @@ namespace UnityEngine
         {
             frameTime = dt;
             Time.Advance(dt);
+            foreach (Action answer in later.ToList())
+            {
+                later.Remove(answer);
+                try { answer(); } catch (Exception ex) { Debug.LogError(ex); }
+            }
             List<MonoBehaviour> live = Behaviours();
             foreach (MonoBehaviour mb in live)
                 if (!mb.started && Runs(mb)) { mb.started = true; Call(mb, "Start"); }
