@@ -19,8 +19,8 @@ public class AchievementNode : MonoBehaviour
         value.text = "" + c.value;
         name.text = c.name;
         description.text = c.description;
-        // A requirement of 999 marks the coin goal, shown against 500 coins.
-        if (c.requirement == 999)
+        // The coin goal (Hoarder, index 23) is shown against 500 coins.
+        if (c.index == 23)
         {
             requirement.text = "" + GameManager.coins + "/500";
         }

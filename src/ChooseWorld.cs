@@ -286,6 +286,7 @@ public class ChooseWorld : MonoBehaviour {
 
     public void pressRelay()
     {
+        if (!able) return;
         GameManager.Save();
         // This static flag is read after the scene loads, so it must be set before loadRelay.
         LevelManager.RELAY_MODE = true;

@@ -123,7 +123,7 @@ public class EndLevelUI : MonoBehaviour
 
         // This snapshot of the world 0, level 2 score is taken before this run saves anything. The
         // tutorial checks later compare against it, so they still see the pre-level value after
-        // highscores is overwritten.
+        // highscores is updated.
         initialscore = GameManager.highscores[0,2];
 
     }
@@ -253,8 +253,8 @@ public class EndLevelUI : MonoBehaviour
             }
         }
 
-        // final score
-        GameManager.highscores[world, level] = points;
+        // final score: the best run's is kept
+        GameManager.highscores[world, level] = Mathf.Max(GameManager.highscores[world, level], points);
 
         // check for challenges
         challengecomplete = checkChallenge(STARS);

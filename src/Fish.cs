@@ -25,10 +25,10 @@ public class Fish : MonoBehaviour {
         else {
             speedAdjustment -= deceleration;
         }
-        float amt = (currentSpeed + speedAdjustment) * Time.deltaTime;
+        float amt = currentSpeed + speedAdjustment;
         amt = Mathf.Min(maxSpeed, amt);
         amt = Mathf.Max(minSpeed, amt);
-        transform.position = transform.position + new Vector3(amt, 0, 0);
+        transform.position = transform.position + new Vector3(amt * Time.deltaTime, 0, 0);
         currentSpeed += speedAdjustment * Time.deltaTime;
         Debug.Log(currentSpeed + " " + amt);
 	}

@@ -236,7 +236,7 @@ public class GUIManager : MonoBehaviour {
 	}
 	
 	public void subtractCoin(int coins){
-		GameManager.subtractCoin();
+		GameManager.addCoins(-coins);
 		int c = GameManager.coins;
 		
 		coin.text = ""+c;

@@ -21,18 +21,17 @@ public class GenerateMesh : MonoBehaviour {
 		mesh.vertices = vertices;
 		mesh.uv = uv;
 
-		int[] tris = new int[300];
+		int[] tris = new int[9*9*6];
 
 		for (int i = 0; i < 9; i++) {
 			for (int j = 0; j < 9; j ++) {
-				// Each cell writes six indices starting at cell index times 3, so neighbouring
-				// cells overlap their triangle slots.
-				tris[(i*10+j)*3] = (i+1)*10 + j;
-				tris[(i*10+j)*3+1] = i*10 + j + 1;
-				tris[(i*10+j)*3+2] = i*10 + j;
-				tris[(i*10+j)*3+4] = (i+1)*10 + j;
-				tris[(i*10+j)*3+5] = (i+1)*10 + j + 1;
-				tris[(i*10+j)*3+3] = i*10 + 1 + j;
+				// Each of the 9 by 9 cells writes its two triangles into six slots of its own.
+				tris[(i*9+j)*6] = (i+1)*10 + j;
+				tris[(i*9+j)*6+1] = i*10 + j + 1;
+				tris[(i*9+j)*6+2] = i*10 + j;
+				tris[(i*9+j)*6+4] = (i+1)*10 + j;
+				tris[(i*9+j)*6+5] = (i+1)*10 + j + 1;
+				tris[(i*9+j)*6+3] = i*10 + 1 + j;
 			}
 		}
 		mesh.triangles = tris;

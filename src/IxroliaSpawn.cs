@@ -139,7 +139,9 @@ public class LineSpawn : MonoBehaviour {
 
             start();
         }
-       
+        // The stroke is over: a later touch whose touch-down is rejected must not reach this trampoline.
+        currentTram = null;
+        tramComponent = null;
     }
 
     // Only the first real trampoline (or the paddle's first tap) before the level starts launches

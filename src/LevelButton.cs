@@ -72,6 +72,7 @@ public class LevelButton : MonoBehaviour {
     }
 
     public void unTouch() {
+        StopAllCoroutines();
         text.text = string.Empty + levelnum;
         image.color = myColor;
         transform.localScale = new Vector3(1, 1, 1);

@@ -23,16 +23,16 @@ public class MoveSteelBrick : MonoBehaviour {
 			
 			// Bounces between -boundary and boundary; a "metal" trigger also reverses it.
 			if(transform.position.x > boundary) {
-				direction = -direction;
+				direction = -Mathf.Abs(direction);
 			}
 			if(transform.position.x < -boundary) {
-				direction = -direction;
+				direction = Mathf.Abs(direction);
 			}
 		}
 	}
 	
 	/// <summary>
-	/// Two reversals in one frame cancel out, so bounds and a metal hit can clash.
+	/// A metal hit reverses the brick.
 	/// </summary>
 	void OnTriggerEnter2D(Collider2D other) {
 		if(other.gameObject.CompareTag("metal")) {

@@ -75,8 +75,8 @@ public class ParticleManager : MonoBehaviour {
 
     public void breakBrick(Vector3 pos, int i)
     {
-        // Every i below 4 uses the plain debris, so the i == 3 branch is never reached.
-        if(i < 4)
+        // Every i below 3 uses the plain debris; gold (3) and the others have their own.
+        if(i < 3)
         {
             if (breakbrickInstance != null)
             {

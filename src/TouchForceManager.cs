@@ -101,7 +101,7 @@ public class TouchForceManager : MonoBehaviour {
 			Debug.Log(fingerPow, gameObject);
 			Debug.Log(ceiling, gameObject);
 			Debug.Log(deg, gameObject);
-			deg += (fingerAngle * fingerPow / fingerAngle * ceiling);
+			deg += fingerPow * ceiling;
 			Debug.Log(deg, gameObject);
 			deg *= Mathf.Deg2Rad;
 			// Abs on the vertical part makes the ball always go upward.

@@ -40,6 +40,9 @@ public class LevelTests
         // A stroke shorter than 0.7 is a tap: no trampoline, none used.
         Play.Input("down 0 -2", "move 0.2 -2", "up 0.2 -2", "wait 1");
         Assert.Equal(4, GameplayManager.instance.trampolinesLeft);
+        // A touch rejected above the dotted line leaves the last trampoline where it was.
+        Play.Input("down 0 -1.2", "move 1.5 -1.2", "up 1.5 -1.2", "wait 0.3", "down 0 -0.6", "move 2 -0.6", "up 0.3 -0.6", "wait 0.1");
+        Assert.Equal(new Vector3(0.75f, -1.2f, 0), GameObject.Find("Trampoline(Clone)").transform.position);
     }
 
     [Fact]
@@ -164,6 +167,11 @@ public class LevelTests
         Play.Launch();
         Play.Input("wait 0.9");
         Assert.NotEqual(invader, GameObject.Find("Invader").transform.position);
+        // Past its bound the steel brick turns back, even when drawing slows the frames after.
+        Transform steel = GameObject.Find("SteelMover").transform;
+        steel.position = new Vector3(4.74f, 3, 0);
+        Play.Input("down -1 -2", "move 0 -2", "move 0.5 -2", "move 1 -2");
+        Assert.True(steel.position.x < 4.75f);
     }
 
     [Fact]
@@ -259,6 +267,10 @@ public class LevelTests
         Play.FreshSave();
         Play.Scene("level_3_4");
         Play.Input("wait 0.1", "down 0 -3", "move 1 -2", "up 1 -2", "hit Ball LaunchPad", "wait 0.02");
+        Assert.True(Play.Find<Rigidbody2D>("Ball").velocity.y > 0);
+        // A tap with no drag has no drag angle and still fires.
+        Play.Scene("level_3_4");
+        Play.Input("wait 0.1", "down 0 -3", "up 0 -3", "hit Ball LaunchPad", "wait 0.02");
         Assert.True(Play.Find<Rigidbody2D>("Ball").velocity.y > 0);
     }
 }

@@ -47,6 +47,8 @@ public class ResultsTests
         Win("level_1_4", 0, 1, false);
         Assert.Equal(0, EndLevelUI.instance.STARS);
         Assert.Equal(1, GameManager.stars[0, 3]);
+        GameManager.Load();
+        Assert.Equal(2000, GameManager.highscores[0, 3]);
     }
 
     [Fact]
