@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine.UI;
 using UnityEngine.Advertisements;
 using UnityEngine.Analytics;
@@ -116,7 +117,7 @@ public class EndLevelUI : MonoBehaviour
         // When level + 1 runs past the end of unlockedlevels, the exception is swallowed and
         // firsttime keeps its default of false.
         try{
-            firsttime = GameManager.unlockedlevels[world, level + 1];
+            firsttime = !GameManager.unlockedlevels[world, level + 1];
         }catch{
         }
         print("First time?"+firsttime);
@@ -190,10 +191,7 @@ public class EndLevelUI : MonoBehaviour
             AudioManager.instance.playSound(0);
             Shake.instance.shake(1, 1);
             clutch.transform.parent.gameObject.SetActive(true);
-            // The label shows points_per_tram × min(2, threeStars - twoStars), but the line below
-            // always adds points_per_tram × 2. The two differ when the star thresholds are one
-            // tram apart.
-            clutch.text = "CLUTCH +" + points_per_tram * Mathf.Min(2, LevelManager.instance.threeStars - LevelManager.instance.twoStars);
+            clutch.text = "CLUTCH +" + points_per_tram * 2;
             points += points_per_tram * 2;
 
             MYmath.text = "" + points;
@@ -235,9 +233,7 @@ public class EndLevelUI : MonoBehaviour
 
                 yield return new WaitForSeconds(0.5f);
             AudioManager.instance.playSound(0);
-            // As with the clutch label, the displayed bonus uses min(2, gap) while the line below
-            // adds a fixed 2 × points_per_tram + 1.
-            ace.text = "ACE +" + ((points_per_tram * Mathf.Min(2, LevelManager.instance.threeStars - LevelManager.instance.twoStars)) + 1);
+            ace.text = "ACE +" + (points_per_tram * 2 + 1);
             ace.transform.parent.gameObject.SetActive(true);
             points += points_per_tram * 2 + 1;
             MYmath.text = "" + points;
@@ -729,8 +725,7 @@ public class EndLevelUI : MonoBehaviour
             dict2.Add("WatchedAdsPct", GameManager.adPressedPct(world));
             dict2.Add("Stars", GameManager.totalStars());
             dict2.Add("Coins", GameManager.coins);
-            // This key is filled with the coin count, not an achievement count.
-            dict2.Add("AchievementsUnlocked", GameManager.coins);
+            dict2.Add("AchievementsUnlocked", Achievements.achievements.Values.Count(c => GameManager.achievements[c.index] == -1 || GameManager.achievements[c.index] >= c.requirement));
             Analytics.CustomEvent(eventName, dict2);
         }
 
@@ -997,6 +992,8 @@ public class EndLevelUI : MonoBehaviour
             var options = new ShowOptions { resultCallback = HandleShowResult };
             Advertisement.Show("rewardedVideo", options);
         }
+        else
+            outro = false;
 
         // The bar is hidden whether or not an ad could be shown. It stays in banners so
         // HandleShowResult can replace or remove it.

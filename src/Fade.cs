@@ -15,11 +15,11 @@ public class Fade : MonoBehaviour {
         instance = this;
         renderer = GetComponent<SpriteRenderer>();
 
-        fadeFromBlack();
-
         r = 28f / 255f;
         g = 15f / 255f;
         b = 31f / 255f;
+
+        fadeFromBlack();
     }
 
     public void fadeToBlack() {

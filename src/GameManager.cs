@@ -237,9 +237,9 @@ public class GameManager : MonoBehaviour {
 	    if (File.Exists (Application.persistentDataPath + "/" + savedataNEW + ".dat")) {
 	    print ("load!");
 	    BinaryFormatter bf = new BinaryFormatter ();
-	    FileStream file = File.Open (Application.persistentDataPath + "/" + savedataNEW + ".dat", FileMode.Open);
-	    GameData data = (GameData)bf.Deserialize(file);
-	    file.Close();
+	    GameData data;
+	    using (FileStream file = File.Open (Application.persistentDataPath + "/" + savedataNEW + ".dat", FileMode.Open))
+	        data = (GameData)bf.Deserialize(file);
         
 	    bool bigChange = false;
 	    bool smashyChange = false;

@@ -20,7 +20,7 @@ public class GravityField : MonoBehaviour {
 			}
 		}
 	    // After four seconds of pulling, the field lets go for one second.
-	    if (tooLong > 4) {
+	    if (tooLong > 4 && active) {
 			active = false;
 			Invoke("reactivate", 1);
 		}

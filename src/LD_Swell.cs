@@ -12,6 +12,10 @@ public class LD_Swell : MonoBehaviour {
 		solidBricks.Add(this);
 	}
 	
+	void OnDestroy () {
+		solidBricks.Remove(this);
+	}
+
 	// Update is called once per frame
 	void Update () {
 	    

@@ -247,10 +247,9 @@ public class LevelManager : MonoBehaviour
     private string reason;
     private void LoseLevelUI()
     {
-        finishLevelEitherWay();
-
         // Runs only if the level was still active, so a loss after a win records nothing.
         if(active) {
+            finishLevelEitherWay();
 
             Achievements.addToAchievement(6, GameplayManager.instance.bricksDestroyed);
             if(GameManager.currentSmashy == 0) {

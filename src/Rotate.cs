@@ -49,9 +49,9 @@ public class Rotate : MonoBehaviour {
 
         if(degreesTillStop > 0)
         {
-            // The step rate divides by waitTime rather than rotateTime, so one interval takes
-            // waitTime seconds. With 180 degrees and waitTime 1, a 0.02 s frame turns 3.6 degrees.
-            float degreesToRotate = dir * rotateIntervalDegrees * (Time.deltaTime / waitTime);
+            // One interval takes rotateTime seconds. With 180 degrees and rotateTime 1, a 0.02 s
+            // frame turns 3.6 degrees.
+            float degreesToRotate = dir * rotateIntervalDegrees * (Time.deltaTime / rotateTime);
             Vector3 euler = new Vector3(0, 0, degreesToRotate);
             // The last frame can overshoot the target, so degreesTillStop goes negative and the
             // snap below corrects the angle.

@@ -21,9 +21,8 @@ public class ShowFPS : MonoBehaviour {
 	void Update()
 	{
 		timeleft -= Time.deltaTime;
-		// Adds timeScale/deltaTime, so the number scales with timeScale; a zero deltaTime divides
-		// by zero.
-		accum += Time.timeScale/Time.deltaTime;
+		// Real frames per second, whatever the time scale, paused too.
+		accum += 1/Time.unscaledDeltaTime;
 		++frames;
 
 		if( timeleft <= 0.0 ) {

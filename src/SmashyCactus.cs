@@ -60,15 +60,13 @@ public class SmashyCactus : MonoBehaviour, IAbility {
 	}
 
 	IEnumerator cactusBlast() {
+		achievement = 0;
 		loaded = false;
 		// Thirty shards, one every 0.03 seconds; with 15 per ring the angle steps 24 degrees, so
 		// the ring is swept twice.
 		int count = 15;
 		for (int i = 0; i < count * 2; i++) {
 			GameObject shard = Instantiate(shrapnel, transform.position, Quaternion.identity) as GameObject;
-			// The hit count restarts with each shard, so cheevo needs eight hits after the last
-			// shard.
-			achievement = 0;
 			AudioManager.instance.playSound(6);
 			Rigidbody2D rb = shard.GetComponent<Rigidbody2D>();
 			float sin = Mathf.Sin(i * 360 / count * Mathf.Deg2Rad);

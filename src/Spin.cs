@@ -30,6 +30,6 @@ public class Spin : MonoBehaviour {
         // cannot spin about y.
         if (active)
             if (rigid == null || spin.y != 0)
-                gameObject.transform.Rotate(spin * Time.deltaTime * 100);
+                gameObject.transform.Rotate(new Vector3(spin.x, spin.y, rigid == null ? spin.z : 0) * Time.deltaTime * 100);
 	}
 }

@@ -56,8 +56,8 @@ public class ResultsTests
     {
         Play.FreshSave();
         Win("level_1_4", 0, 0, true);
-        Assert.Equal("CLUTCH +600", Text("Clutch"));
-        Assert.Equal("ACE +601", Text("Ace"));
+        Assert.Equal("CLUTCH +1200", Text("Clutch"));
+        Assert.Equal("ACE +1201", Text("Ace"));
         Assert.Equal(2401, GameManager.highscores[0, 3]);
         Assert.Equal(2, EndLevelUI.instance.STARS);
     }

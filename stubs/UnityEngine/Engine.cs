@@ -332,9 +332,10 @@ namespace UnityEngine
     {
         public static float timeScale = 1;
         public static float deltaTime { get; private set; }
+        public static float unscaledDeltaTime { get; private set; }
         public static float time { get; private set; }
         public static int frameCount { get; private set; }
-        internal static void Advance(float dt) { deltaTime = dt * timeScale; time += deltaTime; frameCount++; }
+        internal static void Advance(float dt) { unscaledDeltaTime = dt; deltaTime = dt * timeScale; time += deltaTime; frameCount++; }
         internal static void Reset() { timeScale = 1; deltaTime = 0; time = 0; frameCount = 0; }
     }
 
