@@ -70,17 +70,17 @@ public class ChooseWorld : MonoBehaviour {
 
             if (!GameManager.unlockedworlds[j])
             {
-                MeshRenderer[] CTG = world.GetComponentsInChildren<MeshRenderer>();
-                for (int s = 0; s < CTG.Length; s++)
+                MeshRenderer[] renderers = world.GetComponentsInChildren<MeshRenderer>();
+                for (int s = 0; s < renderers.Length; s++)
                 {
                     // Every material slot is replaced by greyout; assigning materials gives the
                     // renderer its own array.
-                    Material[] mats = new Material[CTG[s].sharedMaterials.Length];
-                    for (int m = 0; m < CTG[s].sharedMaterials.Length; m++)
+                    Material[] mats = new Material[renderers[s].sharedMaterials.Length];
+                    for (int m = 0; m < renderers[s].sharedMaterials.Length; m++)
                     {
                         mats[m] = greyout;
                     }
-                    CTG[s].materials = mats;
+                    renderers[s].materials = mats;
                 }
                 world.FindChild("locked").gameObject.SetActive(true);
             }

@@ -31,21 +31,21 @@ public class DestroyOnCollision : MonoBehaviour {
 
     void OnTriggerEnter2D(Collider2D other) {
         ParticleManager.instance.fireBoom(transform.position);
-        DestroyBrick other2 = other.gameObject.GetComponent<DestroyBrick>();
-        if (other2 == null && other.transform.parent != null) {
-            other2 = other.transform.parent.GetComponent<DestroyBrick>();
+        DestroyBrick brick = other.gameObject.GetComponent<DestroyBrick>();
+        if (brick == null && other.transform.parent != null) {
+            brick = other.transform.parent.GetComponent<DestroyBrick>();
         }
         // Metal bricks only break with explode or cactusMega set, which also raise the hit
         // strength to 2.
-        if (other2 != null && (other.gameObject.tag != "metal" || explode || cactusMega)) {
-            if (!other2.dead) {
+        if (brick != null && (other.gameObject.tag != "metal" || explode || cactusMega)) {
+            if (!brick.dead) {
                 // The shard is gone after a single brick hit; a dead brick is passed through.
                 Destroy(gameObject);
                 int strength = 1;
                 if (cactusMega || explode) {
                     strength = 2;
                 }
-                other2.explode(b, strength);
+                brick.explode(b, strength);
                 if (GameManager.currentSmashy == 5) {
                     SmashyCactus.cheevo();
                 }
@@ -69,14 +69,14 @@ public class DestroyOnCollision : MonoBehaviour {
             ParticleManager.instance.fireBoom(transform.position);
             Destroy(gameObject);
         } else if (cactusMega || explode) {
-            DestroyBrick other2 = other.gameObject.GetComponent<DestroyBrick>();
-            if (other2 == null && other.transform.parent != null) {
-                other2 = other.transform.parent.GetComponent<DestroyBrick>();
+            DestroyBrick brick = other.gameObject.GetComponent<DestroyBrick>();
+            if (brick == null && other.transform.parent != null) {
+                brick = other.transform.parent.GetComponent<DestroyBrick>();
             }
-            if (other2 != null && !other2.dead) {
+            if (brick != null && !brick.dead) {
                 ParticleManager.instance.fireBoom(transform.position);
                 Destroy(gameObject);
-                other2.explode(b, 2);
+                brick.explode(b, 2);
                 if (explode) {
                     explodeF();
                 }
@@ -84,9 +84,9 @@ public class DestroyOnCollision : MonoBehaviour {
         } else if (other.gameObject.transform.parent != null) {
             // checkSide only reports which side was hit; its result is not used, and the shard is
             // removed all the same.
-            OneSidedBrick other2 = other.gameObject.transform.parent.GetComponent<OneSidedBrick>();
-            if (other2 != null) {
-                other2.checkSide(transform.position);
+            OneSidedBrick oneSided = other.gameObject.transform.parent.GetComponent<OneSidedBrick>();
+            if (oneSided != null) {
+                oneSided.checkSide(transform.position);
             }
             ParticleManager.instance.fireBoom(transform.position);
             Destroy(gameObject);

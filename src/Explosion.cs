@@ -9,10 +9,10 @@ public class Explosion : MonoBehaviour {
 	}
 
     void OnTriggerEnter2D(Collider2D other) {
-        DestroyBrick other2 = other.gameObject.GetComponent<DestroyBrick>();
-        if (other2 != null) {
+        DestroyBrick brick = other.gameObject.GetComponent<DestroyBrick>();
+        if (brick != null) {
             // Breaks every brick that enters the trigger with the set strength.
-            other2.explode(ball, strength);
+            brick.explode(ball, strength);
         }
     }
 }

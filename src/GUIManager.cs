@@ -193,9 +193,9 @@ public class GUIManager : MonoBehaviour {
 			smashymenu = true;
 			// Circle-tagged objects are removed before the pick window opens. The smashymenu flag
 			// keeps this from running twice.
-			GameObject[] trampolines = GameObject.FindGameObjectsWithTag("circle");
-			for (int i = 0; i < trampolines.Length; i++){
-				Destroy (trampolines[i]);
+			GameObject[] balls = GameObject.FindGameObjectsWithTag("circle");
+			for (int i = 0; i < balls.Length; i++){
+				Destroy (balls[i]);
 			}
 			fadeOut ();
 		}

@@ -535,19 +535,19 @@ public class GameManager : MonoBehaviour {
     }
     
     public static int getSmashiesAlive(){
-        int gud = 0;
+        int alive = 0;
         for (int i = 0; i < smashies.Length; i++){
-            if (smashyhearts[i] > 0 && unlockedsmashies[i]) gud++;
+            if (smashyhearts[i] > 0 && unlockedsmashies[i]) alive++;
         }
-        return gud;
+        return alive;
     }
     
     public static int getSmashiesDead(){
-        int dcr = 0;
+        int dead = 0;
         for (int i = 0; i < smashies.Length; i++){
-            if (smashyhearts[i] <= 0 && unlockedsmashies[i]) dcr++;
+            if (smashyhearts[i] <= 0 && unlockedsmashies[i]) dead++;
         }
-        return dcr;
+        return dead;
     }
     
     public static int getLevelsBeat(){

@@ -10,7 +10,7 @@ public class GoldBrick : MonoBehaviour, IBrick {
     public void Collide(Ball b, int special) {
         // Spawns one to three coins, since the upper bound of the integer Random.Range is
         // exclusive.
-        for (int i = 0, itar = Random.Range(1, 4); i < itar; i++) {
+        for (int i = 0, coins = Random.Range(1, 4); i < coins; i++) {
 			GameplayManager.instance.spawnCoin(transform.position + new Vector3(0, 0, 0.1f));
 		}
         AudioManager.instance.playSound(1);

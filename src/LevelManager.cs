@@ -169,15 +169,15 @@ public class LevelManager : MonoBehaviour
         Music.instance.setVolume(1);
     }
 
-    private IEnumerator EndLevel2(Ball[] ballGO)
+    private IEnumerator EndLevel2(Ball[] realballs)
     {
         // Slow motion makes the 0.3s wait last about 1.5 real seconds.
         Time.timeScale = 0.2f;
         yield return new WaitForSeconds(0.3f);
 
-        for(int i = 0; i < ballGO.Length; i++) {
-            if(ballGO[i] != null) {
-                Rigidbody2D rigid = ballGO[i].GetComponent<Rigidbody2D>();
+        for(int i = 0; i < realballs.Length; i++) {
+            if(realballs[i] != null) {
+                Rigidbody2D rigid = realballs[i].GetComponent<Rigidbody2D>();
                 if(rigid != null) {
                     rigid.isKinematic = true;
                 }
@@ -185,17 +185,17 @@ public class LevelManager : MonoBehaviour
         }
         // Balls are frozen before time speeds up again so they stay put while turning upright.
         Time.timeScale = 1f;
-        for(int i = 0; i < ballGO.Length; i++) {
-            if(ballGO[i] != null) {
-                ballGO[i].aim = false;
-                ballGO[i].cube.isKinematic = true;
+        for(int i = 0; i < realballs.Length; i++) {
+            if(realballs[i] != null) {
+                realballs[i].aim = false;
+                realballs[i].cube.isKinematic = true;
                 float lerp = 0;
-                Vector3 start = ballGO[i].transform.position;
-                Quaternion startR = ballGO[i].cube.transform.rotation;
+                Vector3 start = realballs[i].transform.position;
+                Quaternion startR = realballs[i].cube.transform.rotation;
                 // Each ball turns one after another, about 0.1s each, reaching only 80% of
                 // upright.
                 while(lerp < 1) {
-                    ballGO[i].cube.transform.rotation = Quaternion.Lerp(startR, Quaternion.identity, lerp * .8f);
+                    realballs[i].cube.transform.rotation = Quaternion.Lerp(startR, Quaternion.identity, lerp * .8f);
                     lerp += Time.deltaTime * 10;
                     yield return null;
                 }

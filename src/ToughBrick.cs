@@ -8,15 +8,15 @@ public class ToughBrick : MonoBehaviour, IBrick {
 
 	private bool tough = true;
 
-	private bool foo = true;
+	private bool outlineIntact = true;
 
     public void Collide(Ball ball, int special) {
 		if (special <= 1) {
 			// The first normal hit only breaks the outline; 0.1 seconds later soften swaps in the
-			// plain brick, and foo stops a repeat during that gap.
+			// plain brick, and outlineIntact stops a repeat during that gap.
 			if (tough) {
-				if (foo) {
-					foo = false;
+				if (outlineIntact) {
+					outlineIntact = false;
 					outline.brick = this;
 					Invoke("soften", 0.1f);
 					ParticleManager.instance.breakBrick (transform.position, 4);
