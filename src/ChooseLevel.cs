@@ -86,11 +86,11 @@ public class ChooseLevel : MonoBehaviour {
             if (i % 5 <= 2) {
                 // The first three of every five sit in a row at x = -1.8, 0 and 1.8. For example,
                 // i = 7 gives x = 1.8 on row 1, at y = -2 * distanceBetween + 3.
-                current = Instantiate(item, new Vector3((float)(i%5 - 1) * 1.8f, (float)(-(i/5)) * 2 * distanceBetween + 3, 0), Quaternion.identity) as GameObject;
+                current = Instantiate(item, new Vector3((i%5 - 1) * 1.8f, -(i/5) * 2 * distanceBetween + 3, 0), Quaternion.identity) as GameObject;
             } else {
                 // Slots 3 and 4 give x = -1.34 and 1.34 and sit one distanceBetween below their
                 // row of three. For example, i = 3 gives y = -distanceBetween + 3.
-                current = Instantiate(longitem, new Vector3((float)(i%5-3.5f)*2.68f, (float)(-(i/5)*2-1) * distanceBetween + 3, 0), Quaternion.identity) as GameObject;
+                current = Instantiate(longitem, new Vector3((i%5-3.5f)*2.68f, (-(i/5)*2-1) * distanceBetween + 3, 0), Quaternion.identity) as GameObject;
             }
 
             // The button name is the 1-based level number.
@@ -105,14 +105,14 @@ public class ChooseLevel : MonoBehaviour {
 				currentButton.text2.text = names[(i + 1)];
                 // The tint is scaled by 0.93, 1.08 or 1.23, since the upper bound of Random.Range
                 // is excluded. Adding 1 to alpha keeps the button opaque.
-                currentButton.image.color = (color[GameManager.currentworld] * (0.93f + (float)Random.Range(0, 3) * 0.15f) + new Color(0, 0, 0, 1));
+                currentButton.image.color = (color[GameManager.currentworld] * (0.93f + Random.Range(0, 3) * 0.15f) + new Color(0, 0, 0, 1));
 			}
 			else
 			{
 				currentButton.locked = true;
                 currentButton.text2.text = "LOCKED";
                 // Locked buttons get gray scaled by 0.75, 0.87 or 0.99.
-                currentButton.image.color = (Color.gray * (0.75f + (float)Random.Range(0, 3) * 0.12f) + new Color(0, 0, 0, 1));
+                currentButton.image.color = (Color.gray * (0.75f + Random.Range(0, 3) * 0.12f) + new Color(0, 0, 0, 1));
                 currentButton.stars[0].enabled = false;
 				currentButton.stars[1].enabled = false;
 				currentButton.stars[2].enabled = false;
@@ -131,12 +131,12 @@ public class ChooseLevel : MonoBehaviour {
             // The boss level opens once level 30 of that world scores above 1.
             if (GameManager.highscores[2, 29] > 1)
             {
-                currentButton.image.color = (color[GameManager.currentworld] * (0.93f + (float)Random.Range(0, 3) * 0.15f) + new Color(0, 0, 0, 1));
+                currentButton.image.color = (color[GameManager.currentworld] * (0.93f + Random.Range(0, 3) * 0.15f) + new Color(0, 0, 0, 1));
             } else
             {
                 currentButton.locked = true;
                 currentButton.text2.text = "LOCKED";
-                currentButton.image.color = (Color.gray * (0.75f + (float)Random.Range(0, 3) * 0.12f) + new Color(0, 0, 0, 1));
+                currentButton.image.color = (Color.gray * (0.75f + Random.Range(0, 3) * 0.12f) + new Color(0, 0, 0, 1));
                 currentButton.stars[0].enabled = false;
                 currentButton.stars[1].enabled = false;
                 currentButton.stars[2].enabled = false;
@@ -148,7 +148,7 @@ public class ChooseLevel : MonoBehaviour {
 
 
         //init world
-        GameObject world = (GameObject) Instantiate(worlds[GameManager.currentworld]);
+        GameObject world = Instantiate(worlds[GameManager.currentworld]);
         world.transform.SetParent(worldSpot);
         world.transform.localPosition = Vector3.zero;
         world.transform.localScale = new Vector3(1.5f, 1.5f, 1.5f);

@@ -40,7 +40,7 @@ public class Credits : MonoBehaviour {
              // Alternates left and right (x = -2 or 2) and steps 1.5 downward per entry, so
              // smashycredits needs one entry per loaded mesh.
              smashy.transform.localPosition = new Vector3 (-2 + 4 * (i % 2), -12 - i * 1.5F, 0);
-             GameObject credit = (GameObject)Instantiate(name);
+             GameObject credit = Instantiate(name);
              credit.transform.parent = transform;
              credit.transform.localPosition = new Vector3(0.5F-1*(i%2), -12-i*1.5F,0);
              credit.GetComponent<Text>().text = smashycredits[i];

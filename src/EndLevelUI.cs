@@ -111,7 +111,7 @@ public class EndLevelUI : MonoBehaviour
         dials[0].transform.localPosition = new Vector3(-1.75f, 0.32f, 0);
         // The second dial sits on a 3.5-unit track at the fraction twoStars/threeStars. With
         // twoStars 3 and threeStars 5 it lands at -1.75 + 2.1 = 0.35.
-        dials[1].transform.localPosition = new Vector3(-1.75f + 3.5f * ((float)LevelManager.instance.twoStars / (float)LevelManager.instance.threeStars), 0.32f, 0);
+        dials[1].transform.localPosition = new Vector3(-1.75f + 3.5f * ((float)LevelManager.instance.twoStars / LevelManager.instance.threeStars), 0.32f, 0);
 
 
         // When level + 1 runs past the end of unlockedlevels, the exception is swallowed and
@@ -755,8 +755,8 @@ public class EndLevelUI : MonoBehaviour
 
         if (pointsbar.sizeDelta.x < 7)
         {
-            pointsbar.sizeDelta = new Vector2(5.25f * ((float)points / (float)(minPoints * 3)), 0.3f);
-            sparkle.transform.localPosition = new Vector3(-3.5f + 5.25f * ((float)points / (float)(minPoints * 3)), 0.32f);
+            pointsbar.sizeDelta = new Vector2(5.25f * ((float)points / (minPoints * 3)), 0.3f);
+            sparkle.transform.localPosition = new Vector3(-3.5f + 5.25f * ((float)points / (minPoints * 3)), 0.32f);
             if (pointsbar.sizeDelta.x >= 7)
             {
                 pointsbar.sizeDelta = new Vector2(7, 0.3f);
@@ -784,7 +784,7 @@ public class EndLevelUI : MonoBehaviour
             AudioManager.instance.playStars(2);
             return true;
         }
-        else if (x >= minPoints + (minPoints * 2) * ((float)LevelManager.instance.twoStars / (float)LevelManager.instance.threeStars) && STARS == 1)
+        else if (x >= minPoints + (minPoints * 2) * ((float)LevelManager.instance.twoStars / LevelManager.instance.threeStars) && STARS == 1)
         {
             STARS++;
             trigger(stars[1]);

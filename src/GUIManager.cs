@@ -116,14 +116,14 @@ public class GUIManager : MonoBehaviour {
 
 	void showTutorialWindow2(){
 		AudioManager.instance.playSound(notifySFX);
-		GameObject tw = (GameObject)Instantiate (tutorialWindow);
+		GameObject tw = Instantiate (tutorialWindow);
 		tw.GetComponent<TutorialWindow>().BuildTutorial();
 	}
 
 	public void showTutorialDunky(){
 		smashymenu = true;
 		AudioManager.instance.playSound(notifySFX);
-		GameObject tw = (GameObject)Instantiate (tutorialWindow);
+		GameObject tw = Instantiate (tutorialWindow);
 		tw.GetComponent<TutorialWindow>().dunky();
 	}
 
@@ -134,7 +134,7 @@ public class GUIManager : MonoBehaviour {
 
 	void showTutorialSmashy2(){
 		AudioManager.instance.playSound(notifySFX);
-		GameObject tw = (GameObject)Instantiate (tutorialWindow);
+		GameObject tw = Instantiate (tutorialWindow);
 		tw.GetComponent<TutorialWindow>().BuildSmashy();
 	}
 

@@ -65,14 +65,14 @@ public class LevelManager : MonoBehaviour
 
         // Managers are created only when absent, so one kept across scene loads is not duplicated.
         if(GameObject.Find("AudioManager") == null) {
-            GameObject newAudioManager = Instantiate(audioManager) as GameObject;
+            GameObject newAudioManager = Instantiate(audioManager);
             newAudioManager.name = "AudioManager";
         }
 
         AudioManager.comboenabled = GameManager.settings[3];
 
         if(GameObject.Find("ParticleManager") == null) {
-            GameObject newParticleManager = Instantiate(particleManager) as GameObject;
+            GameObject newParticleManager = Instantiate(particleManager);
             newParticleManager.name = "ParticleManager";
         }
 
@@ -239,7 +239,7 @@ public class LevelManager : MonoBehaviour
 
         active = false;
 
-        GameObject newWLUI = Instantiate(winlui) as GameObject;
+        GameObject newWLUI = Instantiate(winlui);
         Animator f = newWLUI.transform.FindChild("Canvas").FindChild("Main").GetComponent<Animator>();
         f.SetTrigger("endlevel");
     }
@@ -286,7 +286,7 @@ public class LevelManager : MonoBehaviour
                 RELAY_DEAD[GameManager.currentSmashy] = true;
             }
 
-            GameObject newLUI = Instantiate(loselui) as GameObject;
+            GameObject newLUI = Instantiate(loselui);
             newLUI.GetComponent<Animator>().SetTrigger("endlevel");
 
             Everyplay.StopRecording();
