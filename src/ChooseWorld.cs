@@ -104,7 +104,7 @@ public class ChooseWorld : MonoBehaviour {
         {
             // The tutorial appears once after an update and turns off input through able until
             // something sets it back.
-            GameObject keyboardInputPrompt = Instantiate(this.tutorialWindow);
+            Instantiate(tutorialWindow);
 
             GameManager.update = false;
             ChooseWorld.able = false;

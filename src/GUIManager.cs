@@ -218,18 +218,14 @@ public class GUIManager : MonoBehaviour {
 
 	public void addCoin(){
 		GameManager.addCoin ();
-		int c = GameManager.coins;
-
-		coin.text = ""+c;
+		coin.text = ""+GameManager.coins;
 
 			coinAnim.Play();
 	}
 
 	public void addCoin(int coins){
 		GameManager.addCoins(coins);
-		int c = GameManager.coins;
-		
-		coin.text = ""+c;
+		coin.text = ""+GameManager.coins;
 
 		coinAnim.Play();
 
@@ -237,9 +233,7 @@ public class GUIManager : MonoBehaviour {
 	
 	public void subtractCoin(int coins){
 		GameManager.addCoins(-coins);
-		int c = GameManager.coins;
-		
-		coin.text = ""+c;
+		coin.text = ""+GameManager.coins;
 
 		coinAnim.Play();
 	}

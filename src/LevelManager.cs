@@ -235,7 +235,7 @@ public class LevelManager : MonoBehaviour
     private void WinLevelUI()
     {
         finishLevelEitherWay();
-        (GameplayManager.instance.multiplierText).enabled = false;
+        GameplayManager.instance.multiplierText.enabled = false;
 
         active = false;
 
@@ -255,7 +255,7 @@ public class LevelManager : MonoBehaviour
             if(GameManager.currentSmashy == 0) {
                 Achievements.addToAchievement(5, GameplayManager.instance.bricksDestroyed);
             }
-            (GameplayManager.instance.multiplierText).enabled = false;
+            GameplayManager.instance.multiplierText.enabled = false;
 
             active = false;
 

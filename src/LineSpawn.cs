@@ -74,8 +74,6 @@ public class LineSpawn : MonoBehaviour {
         source.Play();
         linestart = v3;
         lineend = v3;
-        Vector3 middle = Vector3.Lerp(linestart, lineend, 0.5f);
-        float angle = Mathf.Atan2(lineend.y - linestart.y, lineend.x - linestart.x);
 
         // Slows the game while drawing. This is undone in touchUp.
         Time.timeScale = slow;

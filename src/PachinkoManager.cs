@@ -169,7 +169,7 @@ public class PachinkoManager : MonoBehaviour {
 		}
 		else if (GameManager.coins < coinsNeeded) {
 			// A miss with too few coins left flashes the button as a prompt.
-			button.GetComponent<Animator>().SetTrigger("flash");
+			button.SetTrigger("flash");
 			AudioManager.instance.playSound(notifySFX);
 		}
 	}
@@ -201,7 +201,7 @@ public class PachinkoManager : MonoBehaviour {
 
 			while (notunlocked.Count > 0 && !truechoice) {
 				index = Random.Range(0, notunlocked.Count);
-				smashyChoice = notunlocked.ToArray()[index];
+				smashyChoice = notunlocked[index];
 				// Indexes 11, 4 and 6 are rerolled while four or fewer are unlocked; if only those
 				// remain, this loop does not end.
 				if (!((smashyChoice == 11 || smashyChoice == 4 || smashyChoice == 6) && GameManager.howManySmashiesUnlocked() <= 4)) {
@@ -216,10 +216,10 @@ public class PachinkoManager : MonoBehaviour {
 		if (pocket == null) {
 			// Picks the peg layout by unlocked count, so pegs needs at least that many entries.
 			if (pegs[GameManager.howManySmashiesUnlocked() - 1] != null && GameManager.unlockedsmashies[1]) {
-				GameObject o = Instantiate(pegs[GameManager.howManySmashiesUnlocked() - 1]);
+				Instantiate(pegs[GameManager.howManySmashiesUnlocked() - 1]);
 			}
 			else {
-				GameObject o = Instantiate(pegs[0]);
+				Instantiate(pegs[0]);
 			}
 			pocket = GameObject.Find("SmashyPocket");
 		}

@@ -16,8 +16,6 @@ public class Push : MonoBehaviour {
 		if (other.gameObject.CompareTag("circle")) {
 			Ball b = other.gameObject.GetComponent<Ball>();
 			float dist = Vector2.Distance(b.transform.position, transform.position);
-			Vector2 v = (Vector2)b.transform.position - (Vector2)gameObject.transform.position;
-			float deg = Vector2.Angle(v, new Vector2(1, 0));
 
 			// Push is 1 at the centre and falls to 0 at the radius, never below 0.25; the ball
 			// keeps half its horizontal speed.

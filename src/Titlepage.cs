@@ -36,7 +36,7 @@ public class Titlepage : MonoBehaviour {
 	}
 
 	void boom() {
-		GameObject pow1 = Instantiate(explosion, transform.position, Quaternion.Euler(0,0,Random.Range(0,360))) as GameObject;
+		Instantiate(explosion, transform.position, Quaternion.Euler(0,0,Random.Range(0,360)));
 		music.Play();
 		AudioManager.instance.playSound(5);
 		AudioManager.instance.playSound(4);
