@@ -250,8 +250,8 @@ public class PachinkoManager : MonoBehaviour {
 	}
 
 	public void retryButton() {
-		// Once coins drop below 50, dropping is disabled for the rest of the scene.
-		if (active && GameManager.coins < 50) {
+		// Once coins drop below the cost of a drop, dropping is disabled for the rest of the scene.
+		if (active && GameManager.coins < coinsNeeded) {
 			active = false;
 			window.GetComponentInChildren<Text>().text = "OUT OF COINS";
 			window.Play("windowSwitch");
